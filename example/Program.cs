@@ -1,0 +1,4 @@
+using System;
+using IOUtilsWrapper;
+
+Console.WriteLine( new CliClass().GetVersion( args[0] ) );
