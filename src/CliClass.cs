@@ -18,9 +18,7 @@ namespace IOUtilsWrapper
                 string originalKey = "KEY_HERE";
                 var encoding = new ASCIIEncoding();
                 byte[] KeyBytes = encoding.GetBytes( originalKey );
-                byte[] IVBytes;
-
-                IVBytes = encoding.GetBytes( originalKey );
+                byte[] IVBytes = encoding.GetBytes( originalKey );
                 FileStream encryptedFileStream = null;
                 try
                 {
